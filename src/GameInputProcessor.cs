@@ -198,7 +198,7 @@ public class GameInputProcessor : MonoBehaviour {
 				}
 			} else {
 				MoveNotPossibleReason reason = MoveNotPossibleReason.UNDEFINED;
-				if(grid.CanSquareMoveTo(squareAtCell, cell, destinationCell, out reason)) {
+				if(grid.CanSquareMoveTo(squareAtCell, cell, destinationCell, ref reason)) {
 					madeMove = true;
 					grid.MoveSquare(cell, destinationCell);
 					actions.Add(new SquareMovementAction(cell, destinationCell));	

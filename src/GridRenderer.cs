@@ -481,7 +481,7 @@ public class GridRenderer : MonoBehaviour
         {
 			case GameOcurrence.Type.Division:
 				Division div = (Division)action;
-				if (div.Target == Division.DivitionTarget.Square)
+				if (div.Target == Division.TargetType.SquareDivision)
 					return GetAnimationForSquareDivision((Division)action);
 				else
 					return GetAnimationForLockDivision((Division)action);

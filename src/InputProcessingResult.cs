@@ -72,7 +72,7 @@ public class InputProcessingResult
         for (int i = 0; i < Actions.Count; i++)
         {
             var typedAction = Actions[i];
-            if (typedAction.type == GameOcurrence.Type.SquareMove)
+            if (typedAction.type == GameOcurrence.Type.Movement)
             {
                 return true;
             }

@@ -124,6 +124,7 @@ public class PlayLoopController : MonoBehaviour
             {
                 //Alternate between split and non-split mode
                 splitMode = !splitMode;
+                audioPlayer.ToggleSplitAudio();
 
                 int numberOfAffectedSquares = gridRenderer.ToggleSplitMode(splitMode);
                 // If nothing can split, the highlight is shown for 0.3 s and then turned off, so

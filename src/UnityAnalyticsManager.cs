@@ -21,6 +21,7 @@ public class UnityAnalyticsManager : MonoBehaviour
       {
         { "number", levelManager.CurrentLevelIndex + 1 },
       });
+    solutionTracker.OnLevelSolutionTracked += HandleOnLevelSolutionTracked;
   }
 
   void HandleOnLevelSolutionTracked (LevelSolution solution)
