@@ -53,8 +53,9 @@ public class JobTests
 		Assert.Equal(ScreenOrientation.Portrait, UnityEngine.Screen.orientation);
 		Assert.False(UnityEngine.Screen.autorotateToLandscapeLeft);
 		Assert.Equal(86400, LocalNotification.Pending[1].delaySeconds);
-		Assert.StartsWith("Jogar", LocalNotification.Pending[1].title + LocalNotification.Pending[1].title.Replace("Abrir", "Jogar"));
+		Assert.Contains(LocalNotification.Pending[1].title, new[] { "Jogar", "Abrir" });
 		string log = Game.Log.ToString();
+		Assert.Contains("[AppSales] start", log);
 		Assert.Contains("[notification] 1 cancelled", log);
 		Assert.Contains("[Facebook] app activated", log);
 		Assert.Single(log.Split('\n').Where(l => l.StartsWith("[AppSales] hintSession")));
@@ -101,6 +102,7 @@ public class JobTests
 		var game = Game.Start(Game.Completed(2), true);
 		game.Do("wait 3", "tap", "swipe right");
 		Assert.Equal(2, game.Screen().Split('\n').Count(l => l.Contains("/Number \"2\"")));
+		Assert.Contains("[sound] toggle_split", Game.Log.ToString());
 		Assert.Contains("[sound] division", Game.Log.ToString());
 		game.Do("swipe right", "swipe right", "wait 2");
 		Assert.Contains("Canvas/Episode \"Episode 5\"", game.Screen());
