@@ -58,7 +58,7 @@ public class JobTests
 		Assert.Contains("[AppSales] start", log);
 		Assert.Contains("[notification] 1 cancelled", log);
 		Assert.Contains("[Facebook] app activated", log);
-		Assert.Single(log.Split('\n').Where(l => l.StartsWith("[AppSales] hintSession")));
+		Assert.Single(log.Split('\n'), l => l.StartsWith("[AppSales] hintSession"));
 		FB.HideGame(false);
 		Assert.Equal(0, Time.timeScale);
 		FB.HideGame(true);
@@ -66,7 +66,7 @@ public class JobTests
 		Assert.Equal("$2.99", Purchaser.Instance.GetUnlockFullGameProductLocalizedPriceString());
 		game.Do("click Play");
 		Assert.Equal(1, Scene);
-		Assert.Single(Engine.Objects().Where(o => o.name == "BackgroundMusic"));
+		Assert.Single(Engine.Objects(), o => o.name == "BackgroundMusic");
 	}
 
 	[Fact]
