@@ -84,7 +84,9 @@ public class JobTests
 	public void Job04_TheSolutionTypedAsArrowKeysFinishesLevelOneAndSavesProgress()
 	{
 		var game = Game.Start();
-		game.Do("wait 1", "click Play", "wait 12", "right", "right", "up", "up");
+		game.Do("wait 1", "click Play", "wait 12", "right");
+		Assert.Contains("Grid/Square(Clone)/BottomAnchor/Number \"1\" at (0, -1)", game.Screen());
+		game.Do("right", "up", "up");
 		string log = Game.Log.ToString();
 		Assert.Contains("[sound] move", log);
 		Assert.Contains("[sound] objective_cleared", log);
@@ -162,18 +164,21 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_NoClosesTheConfirmationWithoutAdsYesTellsOfNetworkProblemsAndIdlePlayersAreOfferedAHint()
+	public void Job07_IdlePlayersAreOfferedAHintNoClosesAndYesWithoutAWatchedAdGrantsNothing()
 	{
 		var game = Game.Start(Game.Completed(1));
 		GoogleMobileAds.Api.InterstitialAd.NetworkFills = false;
-		Advertisement.Ready = false;
-		game.Do("wait 3", "click Hint", "click No", "wait 1");
+		Advertisement.Result = ShowResult.Skipped;
+		game.Do("wait 33");
+		Assert.Contains("NeedAHint/NeedAHintText \"Need a hint?\"", game.Screen());
+		game.Do("click Hint", "click No", "wait 1");
 		Assert.False(Game.Find("Popup").activeSelf);
 		game.Do("click Hint", "click Yes");
+		Assert.Contains("Canvas/Tip \"Watch the ad to the end to get the hint.\"", game.Screen());
+		Advertisement.Ready = false;
+		game.Do("wait 6", "click Hint", "click Yes");
 		Assert.Contains("Canvas/Tip \"No ad could be loaded. Check your connection.\"", game.Screen());
 		Assert.DoesNotContain("HintStep", game.Screen());
-		game.Do("wait 31");
-		Assert.Contains("NeedAHint/NeedAHintText \"Need a hint?\"", game.Screen());
 	}
 
 	[Fact]
