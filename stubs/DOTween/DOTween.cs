@@ -35,13 +35,13 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InBounce, OutBounce, InOutBounce }
+	public enum Ease { Linear, InOutSine, InQuad, OutQuad, OutBounce, InOutBounce }
 
-	public enum LoopType { Restart, Yoyo, Incremental }
+	public enum LoopType { Restart, Yoyo }
 
-	public enum PathType { Linear, CatmullRom }
+	public enum PathType { CatmullRom }
 
-	public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+	public enum PathMode { Ignore }
 
 	public abstract class Tween
 	{
@@ -121,9 +121,6 @@ namespace DG.Tweening
 			{
 				case Ease.InQuad: return fraction * fraction;
 				case Ease.OutQuad: return fraction * (2 - fraction);
-				case Ease.InOutQuad: return fraction < 0.5f ? 2 * fraction * fraction : -1 + (4 - 2 * fraction) * fraction;
-				case Ease.InSine: return 1 - (float)Math.Cos(fraction * Math.PI / 2);
-				case Ease.OutSine: return (float)Math.Sin(fraction * Math.PI / 2);
 				case Ease.InOutSine: return -((float)Math.Cos(Math.PI * fraction) - 1) / 2;
 				default: return fraction;
 			}

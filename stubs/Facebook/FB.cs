@@ -6,8 +6,6 @@ namespace Facebook.Unity
 
 	public interface IResult
 	{
-		string Error { get; }
-		string RawResult { get; }
 	}
 
 	public static class FB

@@ -114,20 +114,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponentInChildren<T>()
-		{
-			T own = GetComponent<T>();
-			if (own != null)
-				return own;
-			foreach (Transform child in transform.children)
-			{
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null)
-					return found;
-			}
-			return default(T);
-		}
-
 		public void SetActive(bool value)
 		{
 			if (activeSelfFlag == value)
@@ -150,7 +136,6 @@ namespace UnityEngine
 		public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
 		public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -173,11 +158,9 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[SerializeField] Vector3 m_LocalPosition = Vector3.zero;
 		[SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
@@ -196,9 +179,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
 		public Transform root { get { return parentRef is null ? this : parentRef.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 position
 		{

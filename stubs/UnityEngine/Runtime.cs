@@ -12,20 +12,17 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float timeScale = 1f;
 
 		internal static void Reset()
 		{
 			time = 0;
 			deltaTime = 0;
-			unscaledTime = 0;
 			timeScale = 1f;
 		}
 
 		internal static void Advance(float frameTime)
 		{
-			unscaledTime += frameTime;
 			deltaTime = frameTime * timeScale;
 			time += deltaTime;
 		}
@@ -33,7 +30,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		UpArrow,
 		DownArrow,
 		RightArrow,
@@ -117,13 +113,9 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor,
 		OSXPlayer,
-		WindowsPlayer,
-		WindowsEditor,
 		IPhonePlayer,
 		Android,
-		LinuxPlayer,
 	}
 
 	public static class Application
@@ -135,9 +127,6 @@ namespace UnityEngine
 	public enum ScreenOrientation
 	{
 		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
 		AutoRotation = 5,
 	}
 
@@ -163,7 +152,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Out.WriteLine(message); }
 		public static void LogError(object message) { Console.Error.WriteLine(message); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine(exception); }
 	}
@@ -248,18 +236,12 @@ namespace UnityEngine
 
 	public sealed class ParticleSystem : Component
 	{
-		[NonSerialized] public int timesPlayed;
-
-		public void Play() { timesPlayed++; }
+		public void Play() { }
 	}
 
 	public sealed class Animator : Behaviour
 	{
-		[NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
-		public void SetBool(string name, bool value) { bools[name] = value; }
-
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public sealed class Canvas : Behaviour
