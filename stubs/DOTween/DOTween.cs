@@ -321,12 +321,12 @@ namespace DG.Tweening
 
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
 		{
-			return Make(null, getter, setter, (s, f) => s + (endValue - s) * f, duration);
+			return ShortcutExtensions.Float(null, getter, setter, endValue, duration);
 		}
 
 		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
 		{
-			return Make(null, getter, setter, (s, f) => Color.Lerp(s, endValue, f), duration);
+			return ShortcutExtensions.ColorTo(null, getter, setter, endValue, duration);
 		}
 	}
 

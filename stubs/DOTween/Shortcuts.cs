@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
 	public static class ShortcutExtensions
 	{
-		static Tweener Float(object target, DOGetter<float> getter, DOSetter<float> setter, float end, float duration)
+		internal static Tweener Float(object target, DOGetter<float> getter, DOSetter<float> setter, float end, float duration)
 		{
 			return DOTween.Make(target, getter, setter, (s, f) => s + (end - s) * f, duration);
 		}
@@ -19,7 +19,7 @@ namespace DG.Tweening
 			return DOTween.Make(target, getter, setter, (s, f) => Vector3.Lerp(s, end, f), duration);
 		}
 
-		static Tweener ColorTo(object target, DOGetter<Color> getter, DOSetter<Color> setter, Color end, float duration)
+		internal static Tweener ColorTo(object target, DOGetter<Color> getter, DOSetter<Color> setter, Color end, float duration)
 		{
 			return DOTween.Make(target, getter, setter, (s, f) => Color.Lerp(s, end, f), duration);
 		}
