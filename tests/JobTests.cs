@@ -99,7 +99,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_OnAPhoneATapTogglesSplitModeAndSwipesMove()
+	public void Job05_OnAPhoneATapTogglesSplitModeAndSwipesMoveAlsoAfterTheSceneReloads()
 	{
 		var game = Game.Start(Game.Completed(2), true);
 		game.Do("wait 3", "tap", "swipe right");
@@ -108,6 +108,8 @@ public class JobTests
 		Assert.Contains("[sound] division", Game.Log.ToString());
 		game.Do("swipe right", "swipe right", "wait 2");
 		Assert.Contains("Canvas/Episode \"Episode 5\"", game.Screen());
+		game.Do("tap", "swipe right", "swipe right", "swipe right", "wait 2");
+		Assert.Contains("Canvas/Episode \"Episode 6\"", game.Screen());
 	}
 
 	[Fact]

@@ -113,11 +113,21 @@ namespace UnityEngine
 
 		internal static void RequestSceneLoad(int buildIndex) { pendingScene = buildIndex; }
 
+		/// <summary>
+		/// One frame: a scene load asked for in the last frame completes first, so its objects start
+		/// and update before the frame is drawn, as in Unity.
+		/// </summary>
 		public static void Step()
 		{
 			Frame++;
 			Time.Advance(FrameTime);
 			Input.NextFrame();
+			if (pendingScene.HasValue)
+			{
+				int index = pendingScene.Value;
+				pendingScene = null;
+				LoadScene(index);
+			}
 			foreach (Component component in components.ToArray())
 			{
 				var behaviour = component as MonoBehaviour;
@@ -140,12 +150,6 @@ namespace UnityEngine
 			foreach (Object obj in destroyQueue.ToArray())
 				DestroyNow(obj);
 			destroyQueue.Clear();
-			if (pendingScene.HasValue)
-			{
-				int index = pendingScene.Value;
-				pendingScene = null;
-				LoadScene(index);
-			}
 		}
 
 		public static void Run(float seconds)
@@ -264,7 +268,7 @@ namespace UnityEngine
 				awoken.Remove(component);
 				started.Remove(component);
 				component.gameObject.components.Remove(component);
-				if (go != null)
+				if (!(go is null))
 				{
 					component.gameObject.destroyedFlag = true;
 					objects.Remove(component.gameObject);

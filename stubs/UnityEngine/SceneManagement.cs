@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SceneManagement: a scene loads at the end of the frame through Engine.
+// Stand-in for UnityEngine.SceneManagement: a scene loads at the start of the next frame through Engine.
 namespace UnityEngine.SceneManagement
 {
 	public struct Scene
