@@ -14,8 +14,12 @@ namespace GameHost
 	/// </summary>
 	public static class Scenes
 	{
+		// The game's one mixer: every audio source plays through its group, and the sound toggle sets it.
+		static AudioMixerGroup mixerGroup;
+
 		public static void Register(bool touchOnly)
 		{
+			mixerGroup = new AudioMixerGroup(new AudioMixer("SoundVol") { name = "Mixer" });
 			Engine.RegisterScene(0, BuildTitle);
 			Engine.RegisterScene(1, () => BuildLevels(touchOnly));
 		}
@@ -63,6 +67,7 @@ namespace GameHost
 		static AudioSource Sound(string name, string clip = null)
 		{
 			var source = Object(name).AddComponent<AudioSource>();
+			source.outputAudioMixerGroup = mixerGroup;
 			if (clip != null)
 				source.clip = new AudioClip(clip);
 			return source;
@@ -577,7 +582,7 @@ namespace GameHost
 			toggleSound.button = sound;
 			toggleSound.buttonImage = soundImage;
 			toggleSound.noSoundOverrideSprite = Blank("no_sound");
-			toggleSound.audioMixer = new AudioMixer { name = "Mixer" };
+			toggleSound.audioMixer = mixerGroup.audioMixer;
 
 			Button[] buttons = { replay, hint, home, sound, yes, no, buyHintPack, watchAd, buyFullGame, restore, playNext };
 			var clickSound = Object("ButtonSound").AddComponent<PlayAudioOnButtonClick>();

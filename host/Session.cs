@@ -41,10 +41,24 @@ namespace GameHost
 				case "down": Input.PressKey(KeyCode.DownArrow); break;
 				case "shift": Input.PressKey(KeyCode.LeftShift); break;
 				case "click": Click(rest); break;
-				case "swipe": Swipe(rest); break;
-				case "tap": Swipe(""); break;
+				case "swipe":
+					Vector2 move;
+					if (!swipes.TryGetValue(rest, out move))
+					{
+						Console.WriteLine("swipe takes left, right, up or down: " + command);
+						return true;
+					}
+					Swipe(move);
+					break;
+				case "tap": Swipe(Vector2.zero); break;
 				case "cmd": CommandHandlers.Execute(rest); break;
-				case "wait": seconds = float.Parse(rest, CultureInfo.InvariantCulture); break;
+				case "wait":
+					if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+					{
+						Console.WriteLine("wait takes a number of seconds: " + command);
+						return true;
+					}
+					break;
 				case "pause": Engine.SetApplicationPaused(true); break;
 				case "resume": Engine.SetApplicationPaused(false); break;
 				case "quit":
@@ -70,7 +84,13 @@ namespace GameHost
 			EventSystem.Touch(button.gameObject, at, at);
 		}
 
-		static void Swipe(string direction)
+		static readonly Dictionary<string, Vector2> swipes = new Dictionary<string, Vector2>
+		{
+			{ "left", new Vector2(-200, 0) }, { "right", new Vector2(200, 0) },
+			{ "up", new Vector2(0, 200) }, { "down", new Vector2(0, -200) },
+		};
+
+		static void Swipe(Vector2 move)
 		{
 			GameObject area = Engine.Objects().FirstOrDefault(o => o.name == "TouchArea" && o.activeInHierarchy);
 			if (area == null)
@@ -79,12 +99,7 @@ namespace GameHost
 				return;
 			}
 			var from = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
-			var moves = new Dictionary<string, Vector2>
-			{
-				{ "left", new Vector2(-200, 0) }, { "right", new Vector2(200, 0) },
-				{ "up", new Vector2(0, 200) }, { "down", new Vector2(0, -200) }, { "", Vector2.zero },
-			};
-			EventSystem.Touch(area, from, from + moves[direction]);
+			EventSystem.Touch(area, from, from + move);
 		}
 
 		static IEnumerable<Button> ActiveButtons()

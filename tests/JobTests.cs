@@ -232,7 +232,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_ReplayReloadsTheLevelAndTheSoundToggleIsSavedAndSetsTheMixer()
+	public void Job11_ReplayReloadsTheLevelAndTheSoundToggleIsSavedAndSilencesTheMixer()
 	{
 		var game = Game.Start(Game.Completed(1));
 		game.Do("wait 3", "right");
@@ -245,6 +245,9 @@ public class JobTests
 		float volume;
 		Game.Get<ToggleSoundButton>().audioMixer.GetFloat("SoundVol", out volume);
 		Assert.Equal(-80f, volume);
+		int heard = Game.Log.ToString().Length;
+		game.Do("left");
+		Assert.DoesNotContain("[sound] move", Game.Log.ToString().Substring(heard));
 		Game.Find("Home").GetComponent<ColorTransitionOnPointerDown>().OnPointerDown(null);
 		Engine.Run(0.5f);
 		Assert.Equal(0.7f, Game.Find("Home").GetComponent<Image>().color.r, 3);
@@ -277,10 +280,11 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_TheConsoleGoesToALevelAndShowsOrSetsThePackHints()
+	public void Job15_TheConsoleGoesToALevelShowsOrSetsThePackHintsAndAnswersAMissingArgument()
 	{
 		var game = Game.Start(Game.Completed(0));
-		game.Do("wait 3", "cmd DebugGoToLevel 3", "wait 1");
+		game.Do("wait 3", "cmd DebugGoToLevel", "cmd DebugGoToLevel 3", "wait 1");
+		Assert.Contains("[console] DebugGoToLevel: humanReadableNumber is missing", Game.Log.ToString());
 		Assert.Equal(2, LevelManager._currentLevelIndex);
 		Assert.Contains("Canvas/Episode \"Episode 3\"", game.Screen());
 		game.Do("cmd NumberOfHintsAvailableToUseFromPack 5", "cmd NumberOfHintsAvailableToUseFromPack");

@@ -26,7 +26,8 @@ namespace Opencoding.CommandHandlerSystem
 
 		/// <summary>
 		/// Calls the named method with its arguments converted; for a property, shows its value or,
-		/// with an argument, sets it. Returns what the console prints.
+		/// with an argument, sets it. A missing or unreadable argument is answered instead. Returns
+		/// what the console prints.
 		/// </summary>
 		public static string Execute(string line)
 		{
@@ -42,22 +43,49 @@ namespace Opencoding.CommandHandlerSystem
 					{
 						ParameterInfo[] parameters = method.GetParameters();
 						var args = new object[parameters.Length];
-						for (int i = 0; i < args.Length; i++)
-							args[i] = Convert.ChangeType(words[i + 1], parameters[i].ParameterType, CultureInfo.InvariantCulture);
-						method.Invoke(handler, args);
-						output = words[0] + " done";
+						output = null;
+						for (int i = 0; i < args.Length && output == null; i++)
+							output = Argument(words, i + 1, parameters[i].Name, parameters[i].ParameterType, out args[i]);
+						if (output == null)
+						{
+							method.Invoke(handler, args);
+							output = words[0] + " done";
+						}
 						break;
 					}
 					if (property != null && property.IsDefined(typeof(CommandHandlerAttribute), true))
 					{
+						object value = null;
+						output = words.Length > 1 ? Argument(words, 1, "value", property.PropertyType, out value) : null;
+						if (output != null)
+							break;
 						if (words.Length > 1)
-							property.SetValue(handler, Convert.ChangeType(words[1], property.PropertyType, CultureInfo.InvariantCulture));
+							property.SetValue(handler, value);
 						output = words[0] + " = " + property.GetValue(handler);
 						break;
 					}
 				}
 			UnityEngine.Debug.Log("[console] " + output);
 			return output;
+		}
+
+		/// <summary>
+		/// Converts the word at index to type: null when it did, else what the console answers.
+		/// </summary>
+		static string Argument(string[] words, int index, string name, Type type, out object value)
+		{
+			value = null;
+			if (index >= words.Length)
+				return words[0] + ": " + name + " is missing";
+			try
+			{
+				value = Convert.ChangeType(words[index], type, CultureInfo.InvariantCulture);
+				return null;
+			}
+			catch (Exception e) when (e is FormatException || e is OverflowException)
+			{
+				return words[0] + ": " + name + " takes " + type.Name + ", not " + words[index];
+			}
 		}
 
 		static void ResetStandIn() { handlers.Clear(); }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's runtime services: time, keyboard input, PlayerPrefs, Application,
 // Screen, Debug, the inspector attributes and the plain components (renderers, text meshes, audio,
-// camera, particles, animator, canvas). Nothing is drawn and no sound is made: a played sound is a log line.
+// camera, particles, animator, canvas). Nothing is drawn and no sound is made: a played sound that is heard is a log line.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -202,10 +202,15 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float pitch = 1f;
+		public Audio.AudioMixerGroup outputAudioMixerGroup;
 
-		public void Play() { Debug.Log("[sound] " + (clip is null ? "(none)" : clip.name)); }
+		public void Play() { PlayOneShot(clip); }
 
-		public void PlayOneShot(AudioClip oneShot) { Debug.Log("[sound] " + (oneShot is null ? "(none)" : oneShot.name)); }
+		public void PlayOneShot(AudioClip oneShot)
+		{
+			if (outputAudioMixerGroup is null || !outputAudioMixerGroup.audioMixer.Silent)
+				Debug.Log("[sound] " + (oneShot is null ? "(none)" : oneShot.name));
+		}
 	}
 
 	public sealed class Camera : Behaviour
