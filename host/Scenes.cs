@@ -82,6 +82,15 @@ namespace GameHost
 
 		static Sprite Blank(string name) { return new Sprite { name = name }; }
 
+		/// <summary>
+		/// A full-screen image on the object: drawn over what comes before it, it takes every touch there.
+		/// </summary>
+		static void FullScreenImage(Component owner, Color color)
+		{
+			((RectTransform)owner.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
+			owner.gameObject.AddComponent<Image>().color = color;
+		}
+
 		static TextMesh Mesh(string name, Transform parent, string text = "", Color? color = null)
 		{
 			GameObject go = Object(name, parent);
@@ -290,7 +299,7 @@ namespace GameHost
 			Canvas canvas = MakeCanvas();
 			Transform ui = canvas.transform;
 			RectTransform touchArea = Ui("TouchArea", ui);
-			touchArea.sizeDelta = new Vector2(Screen.width, Screen.height);
+			FullScreenImage(touchArea, new Color(1, 1, 1, 0));
 			Text episode = Label("Episode", ui, 0, 800);
 			Text tip = Label("Tip", ui, 0, -600);
 			Text storyText = Label("StoryText", ui, 0, 400);
@@ -299,10 +308,11 @@ namespace GameHost
 			CanvasGroup introductionImage = Group("IntroImage", introduction, 0, -200);
 			introductionImage.gameObject.AddComponent<Image>();
 
-			Button replay = MakeButton("Replay", ui, -300, -850);
-			Button hint = MakeButton("Hint", ui, 300, -850);
-			Button home = MakeButton("Home", ui, -400, 850);
-			Button sound = MakeButton("Sound", ui, 400, 850);
+			// Each in-level button rests at anchored (0, 0) on its anchor by the screen's edge.
+			Button replay = MakeButton("Replay", Ui("BottomLeftAnchor", ui, -300, -850), 0, 0);
+			Button hint = MakeButton("Hint", Ui("BottomRightAnchor", ui, 300, -850), 0, 0);
+			Button home = MakeButton("Home", Ui("TopLeftAnchor", ui, -400, 850), 0, 0);
+			Button sound = MakeButton("Sound", Ui("TopRightAnchor", ui, 400, 850), 0, 0);
 			Image soundImage = sound.GetComponent<Image>();
 
 			RectTransform hand = Ui("Hand", ui, 0, 0, false);
@@ -327,6 +337,7 @@ namespace GameHost
 
 			RectTransform levelSelection = Ui("LevelSelection", ui);
 			RectTransform levelScroller = Ui("LevelScroller", levelSelection, 0, 0, false);
+			FullScreenImage(levelScroller, new Color(1, 1, 1, 0));
 
 			CanvasGroup endGame = Group("EndGame", ui, 0, 0, false);
 			Text endFirst = Label("EndFirstParagraph", endGame.transform, 0, 300, "end_1");
@@ -334,6 +345,7 @@ namespace GameHost
 			Text endThanks = Label("EndThanks", endGame.transform, 0, -300, "end_thanks");
 
 			CanvasGroup popupBackground = Group("PopupBackground", ui, 0, 0, false);
+			FullScreenImage(popupBackground, new Color(0, 0, 0, 0.5f));
 			RectTransform popup = Ui("Popup", ui, 0, 0, false);
 			Text popupInfo = Label("PopupInfo", popup, 0, 300);
 			Button yes = MakeButton("Yes", popup, 200, 0, "yes");
@@ -348,6 +360,7 @@ namespace GameHost
 			Label("HintPackWaitText", hintPackWait, 0, 0, "please_wait");
 
 			CanvasGroup paywall = Group("Paywall", ui, 0, 0, false);
+			FullScreenImage(paywall, Color.white);
 			Text paywallTitle = Label("PaywallTitle", paywall.transform, 0, 500, "paywall_title");
 			Text paywallFeatures = Label("PaywallFeatures", paywall.transform, 0, 300, "paywall_features");
 			Button watchAd = MakeButton("WatchAd", paywall.transform, 0, 0, "watch_ad");

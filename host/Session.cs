@@ -72,6 +72,11 @@ namespace GameHost
 			return true;
 		}
 
+		/// <summary>
+		/// The screen's centre, in the pixels a touch is given in; a UI position is measured from it.
+		/// </summary>
+		static readonly Vector2 centre = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
+
 		static void Click(string name)
 		{
 			Button button = ActiveButtons().LastOrDefault(b => b.name == name);
@@ -80,40 +85,99 @@ namespace GameHost
 				Console.WriteLine("No active button " + name);
 				return;
 			}
-			Vector2 at = ((RectTransform)button.transform).anchoredPosition;
-			EventSystem.Touch(button.gameObject, at, at);
+			Vector2 at = centre + (Vector2)button.transform.position;
+			EventSystem.Touch(TouchedAt(at), at, at);
 		}
 
+		// A swipe is a stroke across half the screen's width.
 		static readonly Dictionary<string, Vector2> swipes = new Dictionary<string, Vector2>
 		{
-			{ "left", new Vector2(-200, 0) }, { "right", new Vector2(200, 0) },
-			{ "up", new Vector2(0, 200) }, { "down", new Vector2(0, -200) },
+			{ "left", new Vector2(-540, 0) }, { "right", new Vector2(540, 0) },
+			{ "up", new Vector2(0, 540) }, { "down", new Vector2(0, -540) },
 		};
 
 		static void Swipe(Vector2 move)
 		{
-			GameObject area = Engine.Objects().FirstOrDefault(o => o.name == "TouchArea" && o.activeInHierarchy);
-			if (area == null)
+			GameObject touched = TouchedAt(centre);
+			if (touched == null)
 			{
 				Console.WriteLine("Nothing to touch here");
 				return;
 			}
-			var from = new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
-			EventSystem.Touch(area, from, from + move);
+			EventSystem.Touch(touched, centre, centre + move);
 		}
 
+		/// <summary>
+		/// What a finger at this point reaches: the topmost active image whose rect holds it, the images
+		/// drawn in hierarchy order, a later one on top.
+		/// </summary>
+		static GameObject TouchedAt(Vector2 point)
+		{
+			var images = new List<Image>();
+			foreach (GameObject go in Engine.Objects())
+				if (go.transform.parent == null)
+					AddImages(go.transform, images);
+			Image top = images.LastOrDefault(image => Holds((RectTransform)image.transform, point - centre));
+			return top == null ? null : top.gameObject;
+		}
+
+		static void AddImages(Transform transform, List<Image> images)
+		{
+			var image = transform.GetComponent<Image>();
+			if (image != null && image.IsActive())
+				images.Add(image);
+			for (int i = 0; i < transform.childCount; i++)
+				AddImages(transform.GetChild(i), images);
+		}
+
+		static bool Holds(RectTransform rect, Vector2 point)
+		{
+			Vector2 offset = point - (Vector2)rect.position;
+			return Math.Abs(offset.x) <= rect.sizeDelta.x / 2 && Math.Abs(offset.y) <= rect.sizeDelta.y / 2;
+		}
+
+		static bool OnScreen(Vector2 position)
+		{
+			return Math.Abs(position.x) <= centre.x && Math.Abs(position.y) <= centre.y;
+		}
+
+		/// <summary>
+		/// Whether a world position lies within what the main camera shows.
+		/// </summary>
+		static bool InView(Vector2 position)
+		{
+			Camera camera = Engine.Objects().Select(o => o.GetComponent<Camera>()).LastOrDefault(c => c != null && c.enabled && c.gameObject.activeInHierarchy);
+			if (camera == null)
+				return false;
+			Vector2 offset = position - (Vector2)camera.transform.position;
+			float halfHeight = camera.orthographicSize;
+			return Math.Abs(offset.y) <= halfHeight && Math.Abs(offset.x) <= halfHeight * centre.x / centre.y;
+		}
+
+		/// <summary>
+		/// The buttons a finger can press: active, on the screen and not covered by an image drawn above.
+		/// </summary>
 		static IEnumerable<Button> ActiveButtons()
 		{
 			foreach (GameObject go in Engine.Objects())
 			{
 				var button = go.GetComponent<Button>();
-				if (button != null && button.IsActive() && button.interactable)
+				if (button == null || !button.IsActive() || !button.interactable || !OnScreen(go.transform.position))
+					continue;
+				GameObject touched = TouchedAt(centre + (Vector2)go.transform.position);
+				if (touched != null && Within(touched.transform, go.transform))
 					yield return button;
 			}
 		}
 
+		static bool Within(Transform transform, Transform ancestor)
+		{
+			return transform == ancestor || (transform.parent != null && Within(transform.parent, ancestor));
+		}
+
 		/// <summary>
-		/// Every active text with something to read, with its object's path and position, then the buttons.
+		/// Every active text on the screen with something to read, with its object's path and position, then
+		/// the buttons a finger can press.
 		/// </summary>
 		public string Screen()
 		{
@@ -124,9 +188,9 @@ namespace GameHost
 					continue;
 				var text = go.GetComponent<Text>();
 				var mesh = go.GetComponent<TextMesh>();
-				if (text != null && text.enabled && text.text.Length > 0 && Alpha(go, text.color.a) > 0.01f)
+				if (text != null && text.enabled && text.text.Length > 0 && Alpha(go, text.color.a) > 0.01f && OnScreen(go.transform.position))
 					screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} \"{1}\" at {2}", Path(go), text.text.Replace("\n", " "), (Vector2)go.transform.position));
-				else if (mesh != null && mesh.text.Length > 0 && mesh.color.a > 0.01f)
+				else if (mesh != null && mesh.text.Length > 0 && mesh.color.a > 0.01f && InView(go.transform.position))
 					screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} \"{1}\" at {2}", Path(go), mesh.text, (Vector2)go.transform.position));
 			}
 			screen.AppendLine("  buttons: " + string.Join(", ", ActiveButtons().Select(b => b.name)));

@@ -108,6 +108,7 @@ public class JobTests
 		Assert.Contains("[sound] division", Game.Log.ToString());
 		game.Do("swipe right", "swipe right", "wait 2");
 		Assert.Contains("Canvas/Episode \"Episode 5\"", game.Screen());
+		Assert.Single(Engine.Objects(), o => o.name == "TouchArea");
 		game.Do("tap", "swipe right", "swipe right", "swipe right", "wait 2");
 		Assert.Contains("Canvas/Episode \"Episode 6\"", game.Screen());
 	}
@@ -220,15 +221,19 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_HomeListsTheCompletedLevelsAndTheNextAndPickingOneLoadsIt()
+	public void Job10_HomeListsTheCompletedLevelsAndTheNextASwipeScrollsAndPickingOneLoadsIt()
 	{
 		var game = Game.Start(Game.Completed(2));
 		game.Do("wait 3", "click Home", "wait 1");
 		string screen = game.Screen();
 		Assert.Contains("Level 3/CellText \"Episode 4\"", screen);
 		Assert.DoesNotContain("Episode 5", screen);
-		game.Do("click Level 1");
-		Assert.Contains("Canvas/Episode \"Episode 2\"", game.Screen());
+		Assert.DoesNotContain("Grid/", screen);
+		game.Do("swipe right");
+		Assert.Contains("Level 2/CellText \"Episode 3\"", game.Screen());
+		game.Do("click Level 2", "wait 2");
+		Assert.Contains("Canvas/Episode \"Episode 3\"", game.Screen());
+		Assert.Contains("Grid/Square", game.Screen());
 	}
 
 	[Fact]

@@ -226,7 +226,7 @@ public class GridRuleTests
 }
 
 /// <summary>
-/// Progress, the paywall's decision, the language and the touch gestures.
+/// Progress, the paywall's decision, the language, the touch gestures and what a touch reaches.
 /// </summary>
 public class ProgressAndDeviceTests
 {
@@ -324,5 +324,18 @@ public class ProgressAndDeviceTests
 		Assert.Same(GameInput.SwipeLeft, Touch(-30, 10));
 		Assert.Same(GameInput.SwipeUp, Touch(30, 30));
 		Assert.Same(GameInput.SwipeDown, Touch(5, -40));
+	}
+
+	[Fact]
+	public void AButtonOffTheScreenOrUnderThePopupIsNeitherListedNorPressed()
+	{
+		var game = Game.Start();
+		game.Do("wait 1", "click Play", "wait 2", "click Hint");
+		Assert.Contains("No active button Hint", Game.Log.ToString());
+		Assert.Contains("buttons: \n", game.Screen());
+		game.Do("wait 10", "click Hint", "click Home");
+		Assert.Contains("No active button Home", Game.Log.ToString());
+		Assert.Contains("buttons: Yes, No, BuyHintPack\n", game.Screen());
+		Assert.DoesNotContain("Button Clicked / Home", Game.Log.ToString());
 	}
 }

@@ -178,6 +178,8 @@ namespace UnityEngine
 		}
 
 		public Transform parent { get { return parentRef; } set { SetParent(value, true); } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
 		public Transform root { get { return parentRef is null ? this : parentRef.root; } }
 
 		public Vector3 position

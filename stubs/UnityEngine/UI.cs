@@ -56,6 +56,11 @@ namespace UnityEngine.EventSystems
 		void OnBeginDrag(PointerEventData eventData);
 	}
 
+	public interface IDragHandler : IEventSystemHandler
+	{
+		void OnDrag(PointerEventData eventData);
+	}
+
 	public interface IEndDragHandler : IEventSystemHandler
 	{
 		void OnEndDrag(PointerEventData eventData);
@@ -65,6 +70,7 @@ namespace UnityEngine.EventSystems
 	{
 		public Vector2 position;
 		public Vector2 pressPosition;
+		public Vector2 delta;
 	}
 
 	public class UIBehaviour : MonoBehaviour
@@ -74,17 +80,27 @@ namespace UnityEngine.EventSystems
 
 	/// <summary>
 	/// Delivers one touch to the first object, from target up its parents, that handles it: a press at
-	/// pressPosition, a release at releasePosition, and a click when the touch did not move far.
+	/// pressPosition, a release at releasePosition, and a click when the touch did not move far. A touch
+	/// that moves 20 px or more is a drag instead: begin drag, drag, then end drag after the release.
 	/// </summary>
 	public static class EventSystem
 	{
 		public static void Touch(GameObject target, Vector2 pressPosition, Vector2 releasePosition)
 		{
 			var data = new PointerEventData { position = pressPosition, pressPosition = pressPosition };
+			bool dragged = (releasePosition - pressPosition).magnitude >= 20f;
 			Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
 			data.position = releasePosition;
+			data.delta = releasePosition - pressPosition;
+			if (dragged)
+			{
+				Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
+				Send<IDragHandler>(target, h => h.OnDrag(data));
+			}
 			Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
-			if ((releasePosition - pressPosition).magnitude < 20f)
+			if (dragged)
+				Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
+			else
 				Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
 		}
 
