@@ -55,12 +55,14 @@ namespace Opencoding.CommandHandlerSystem
 					}
 					if (property != null && property.IsDefined(typeof(CommandHandlerAttribute), true))
 					{
-						object value = null;
-						output = words.Length > 1 ? Argument(words, 1, "value", property.PropertyType, out value) : null;
-						if (output != null)
-							break;
 						if (words.Length > 1)
+						{
+							object value;
+							output = Argument(words, 1, "value", property.PropertyType, out value);
+							if (output != null)
+								break;
 							property.SetValue(handler, value);
+						}
 						output = words[0] + " = " + property.GetValue(handler);
 						break;
 					}
