@@ -21,7 +21,7 @@ public class AppSalesSDK : MonoBehaviour
 		startCalled = true;
 	}
 	
-	private void Destroy ()
+	private void OnDestroy ()
 	{
 		Instance = null;
 	}

@@ -48,9 +48,12 @@ public class ConditionLockRenderer : MonoBehaviour {
 
 	/// <summary>
 	/// Loops a wobble of plus and minus strength degrees forever until HideSplitIndicator kills it.
-	/// Calling it twice keeps only the newer loop in the field.
+	/// Calling it twice kills the older loop.
 	/// </summary>
 	public void ShowSplitIndicator(float strength = 6) {
+		if(currentSplitIndicatorTween != null) {
+			currentSplitIndicatorTween.Kill();
+		}
 		Sequence sequence = DOTween.Sequence();
 		sequence.Append(transform.DOLocalRotate(new Vector3(0, 0, strength), 0.1f));
 		sequence.Append(transform.DOLocalRotate(new Vector3(0, 0, -strength), 0.1f));
@@ -66,7 +69,7 @@ public class ConditionLockRenderer : MonoBehaviour {
 			currentSplitIndicatorTween.Kill();
 			// Restores the rotation after killing the looping wobble, which may have stopped
 			// mid-swing.
-			transform.DORotate(Vector3.one, 0.2f);
+			transform.DORotate(Vector3.zero, 0.2f);
 			currentSplitIndicatorTween = null;
 		}
 			

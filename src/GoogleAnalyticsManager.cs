@@ -79,7 +79,8 @@ public class GoogleAnalyticsManager : MonoBehaviour
     if (this.solutionButton != null) {
       solutionButton.button.onClick.RemoveListener (HandleOnSolutionButtonClicked);
     }
-    if (this.levelManager != null) {
+    // A stored negative value marks the level finished, and stays.
+    if (this.levelManager != null && PlayerPrefs.GetFloat("PlayTime_" + levelManager.CurrentLevelIndex, 0) >= 0) {
     	// Writes the accumulated seconds for this level so the next visit carries on from them.
     	PlayerPrefs.SetFloat("PlayTime_" + levelManager.CurrentLevelIndex, this.playTime);
       PlayerPrefs.Save ();

@@ -21,6 +21,8 @@ public class GridAsset {
         return new GridAsset (uniqueIdentifier, grid);
     }
 
+    static long lastGameTimeInMicroseconds = -1;
+
     static string GenerateUniqueIdentifier ()
     {
         // The seconds are counted from a fixed UTC base instant and printed in hex.
@@ -28,8 +30,10 @@ public class GridAsset {
         // Convert.ToInt32 throws once the second count exceeds the Int32 range.
         string timeStampInSeconds = string.Format("{0:X}", Convert.ToInt32(timestamp.TotalSeconds));
         // Adds the game time in microseconds, so two assets made in the same second still get
-        // different identifiers.
-        string gameTimeInSeconds = string.Format("{0:X}", Convert.ToInt64(Time.time * 1000000));
+        // different identifiers; within one frame the game time stands still, so each later asset
+        // takes the next microsecond.
+        lastGameTimeInMicroseconds = Math.Max(Convert.ToInt64(Time.time * 1000000), lastGameTimeInMicroseconds + 1);
+        string gameTimeInSeconds = string.Format("{0:X}", lastGameTimeInMicroseconds);
 
         return timeStampInSeconds + "-" + gameTimeInSeconds;
     }

@@ -118,17 +118,16 @@ public class GridRenderer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns null for points outside the board. The mapping assumes cellSize is 1, because the
-	/// local position is not divided by cellSize.
+	/// Returns null for points outside the board.
 	/// </summary>
 	public GridCellPosition GridCellPosFromWorldPos(Vector3 worldPos)
     {
 		Vector3 localPos = this.transform.InverseTransformPoint(worldPos);
 
-		// A cast to int truncates toward zero, so a local x slightly below the left edge, such as
-		// -0.4 past it, still maps to column 0 instead of being rejected.
-		int offset_x = (int)(localPos.x + grid.width / 2.0f);
-		int offset_y = (int)(localPos.y + grid.height / 2.0f);
+		// Rounds down, so a local x slightly below the left edge, such as -0.4 past it, gives
+		// column -1 and is rejected.
+		int offset_x = Mathf.FloorToInt(localPos.x / cellSize + grid.width / 2.0f);
+		int offset_y = Mathf.FloorToInt(localPos.y / cellSize + grid.height / 2.0f);
 
 		if(offset_x < 0 || offset_x >= grid.width || offset_y < 0 || offset_y >= grid.height)
         {

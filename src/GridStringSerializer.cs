@@ -10,8 +10,9 @@ public class GridStringSerializer : MonoBehaviour
 	public Grid GetGridFromString(string csvString)
     {
 		// Split() with no arguments splits on any whitespace, so a space inside a cell also starts
-		// a new row. Row count stops at the first empty entry, which drops trailing newlines.
-		var rows= csvString.Split();
+		// a new row. Row count stops at the first empty entry, which drops trailing newlines; a
+		// carriage return before a newline is dropped first, so it does not end the rows.
+		var rows= csvString.Replace("\r\n", "\n").Split();
 		int rowCount = rows.Length;
 		var colums= rows[0].Split(new char[] { ',' });
 		// Column count comes from the first row only. A shorter later row throws on indexing, and
@@ -52,8 +53,9 @@ public class GridStringSerializer : MonoBehaviour
     {
         GridCell cell = grid.CellAt(x, y);
 		str = str.Trim();
-		// An empty token, such as from "a__b" or an empty cell, throws here because index 0 is
-		// read without a length check.
+		// An empty token, such as from "a__b" or an empty cell, sets nothing.
+		if (str.Length == 0)
+			return;
 		if (str.ToLower()[0] == 'x')
         {
 			cell.isHole = true;
@@ -153,7 +155,7 @@ public class GridStringSerializer : MonoBehaviour
 	/// <summary>
 	/// A leading '|' marks a continuation, with the direction in the second character and an
 	/// optional letter id in the third. Otherwise the second character is the id. A digit in the id
-	/// position means the token is not a blocker.
+	/// position, or no direction, means the token is not a blocker.
 	/// </summary>
 	void TryParsePathBlockerToCellFromString(Grid grid, ref GridCell cell, string str, ref int currentPathBlockerIdentifier, ref Dictionary<char, PathBlocker> multiCellPathBlockers)
     {
@@ -186,6 +188,9 @@ public class GridStringSerializer : MonoBehaviour
 				}
 			}
 		}
+
+		if ("<>^v".IndexOf(typeChar) < 0)
+			return;
 
 		PathBlocker leftBlocker = null;
 

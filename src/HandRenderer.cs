@@ -18,14 +18,15 @@ public class HandRenderer : MonoBehaviour
         handRoot.anchoredPosition = new Vector2(-200, 300);
         bool swipedRight = false;
         Sequence sequence = MoveHandSequence(new Vector2(200, 300));
-        // The handler is added on every call and never removed, so each run leaves one more lambda
-        // on the event.
-        playLoopController.OnSwipeRightPerformed += (() => swipedRight = true);
+        // The handler is removed once the swipe is seen.
+        UnityAction onSwipeRight = () => swipedRight = true;
+        playLoopController.OnSwipeRightPerformed += onSwipeRight;
         sequence.Play();
         while (!swipedRight)
         {
             yield return null;
         }
+        playLoopController.OnSwipeRightPerformed -= onSwipeRight;
 
         yield return new WaitForSeconds(0.3f);
         // Kill(false) stops the looping sequence where it is without jumping to its end, so the
@@ -38,12 +39,14 @@ public class HandRenderer : MonoBehaviour
         handRoot.anchoredPosition = new Vector2(200, 300);
         bool swipedLeft = false;
         Sequence sequence = MoveHandSequence(new Vector2(-200, 300));
-        playLoopController.OnSwipeLeftPerformed += (() => swipedLeft = true);
+        UnityAction onSwipeLeft = () => swipedLeft = true;
+        playLoopController.OnSwipeLeftPerformed += onSwipeLeft;
         sequence.Play();
         while (!swipedLeft)
         {
             yield return null;
         }
+        playLoopController.OnSwipeLeftPerformed -= onSwipeLeft;
 
         yield return new WaitForSeconds(0.3f);
         sequence.Kill(false);
@@ -57,7 +60,8 @@ public class HandRenderer : MonoBehaviour
     {
         bool toggledSplitMode = false;
         handRoot.anchoredPosition = new Vector2(-200, 300);
-        playLoopController.OnToggleSplitModePerformed += (() => toggledSplitMode = true);
+        UnityAction onToggleSplitMode = () => toggledSplitMode = true;
+        playLoopController.OnToggleSplitModePerformed += onToggleSplitMode;
         while (!toggledSplitMode)
         {
             handAnimator.SetBool("TouchDown", true);
@@ -65,6 +69,7 @@ public class HandRenderer : MonoBehaviour
             handAnimator.SetBool("TouchDown", false);
             yield return new WaitForSeconds(0.5f);
         }
+        playLoopController.OnToggleSplitModePerformed -= onToggleSplitMode;
     }
 
     /// <summary>
@@ -76,12 +81,14 @@ public class HandRenderer : MonoBehaviour
         handRoot.anchoredPosition = new Vector2(200, 300);
         bool swipedUp = false;
         Sequence sequence = MoveHandSequence(new Vector2(200, 600));
-        playLoopController.OnSwipeUpPerformed += (() => swipedUp = true);
+        UnityAction onSwipeUp = () => swipedUp = true;
+        playLoopController.OnSwipeUpPerformed += onSwipeUp;
         sequence.Play();
         while (!swipedUp)
         {
             yield return null;
         }
+        playLoopController.OnSwipeUpPerformed -= onSwipeUp;
 
         yield return new WaitForSeconds(0.3f);
         sequence.Kill(false);
@@ -92,12 +99,14 @@ public class HandRenderer : MonoBehaviour
         handRoot.anchoredPosition = new Vector2(200, 600);
         bool swipedDown = false;
         Sequence sequence = MoveHandSequence(new Vector2(200, 300));
-        playLoopController.OnSwipeDownPerformed += (() => swipedDown = true);
+        UnityAction onSwipeDown = () => swipedDown = true;
+        playLoopController.OnSwipeDownPerformed += onSwipeDown;
         sequence.Play();
         while (!swipedDown)
         {
             yield return null;
         }
+        playLoopController.OnSwipeDownPerformed -= onSwipeDown;
 
         yield return new WaitForSeconds(0.3f);
         sequence.Kill(false);

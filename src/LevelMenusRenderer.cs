@@ -75,12 +75,12 @@ public class LevelMenusRenderer : MonoBehaviour
 
     public void HideHintButton()
     {
-        hintButtonTransform.DOAnchorPos(new Vector2(restartLevelButtonTransform.position.x, -300), 0.3f);
+        hintButtonTransform.DOAnchorPos(new Vector2(hintButtonTransform.anchoredPosition.x, -300), 0.3f);
     }
 
     public void ShowHintButton()
     {
-        hintButtonTransform.DOAnchorPos(new Vector2(restartLevelButtonTransform.position.x, 0), 0.3f);
+        hintButtonTransform.DOAnchorPos(new Vector2(hintButtonTransform.anchoredPosition.x, 0), 0.3f);
     }
 
     public void DeactivateHintButton()

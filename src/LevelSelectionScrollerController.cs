@@ -13,8 +13,8 @@ public class LevelSelectionScrollerController : MonoBehaviour, IEnhancedScroller
     {
         scroller.Delegate = this;
         scroller.ReloadData();
-        // Jumps to the level after the last one played, unless that was the final level.
-        if (Player.Current.LastLevelPlayedIndex < levelManager.LastLevelIndex)
+        // Jumps to the level after the last one played, unless that was the last cell listed.
+        if (Player.Current.LastLevelPlayedIndex + 1 < GetNumberOfCells(scroller))
         {
             scroller.JumpToDataIndex(Player.Current.LastLevelPlayedIndex + 1);
         }

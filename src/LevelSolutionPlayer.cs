@@ -62,8 +62,8 @@ public class LevelSolutionPlayer : MonoBehaviour
         
         for (var i = 0; i < inputs.Length && i < numberOfHints; i++)
         {
-            // The total shown is the requested count, which never exceeds the solution length.
-            levelSolutionHintRenderer.ShowHintTip(i + 1, numberOfHints);
+            // The total shown is the requested count, capped at the solution length.
+            levelSolutionHintRenderer.ShowHintTip(i + 1, Mathf.Min(numberOfHints, inputs.Length));
             var input = inputs[i];
             
             yield return StartCoroutine(ProcessSolutionInput(input));
@@ -82,29 +82,29 @@ public class LevelSolutionPlayer : MonoBehaviour
         // Only the hinted input is accepted, so the player must follow the step shown.
         playLoopController.RestrictInputTo(inputType);
         var actionPerformed = false;
+        // The handler is removed again once the step is done.
+        UnityEngine.Events.UnityAction performed = () => { actionPerformed = true; };
         switch (inputType)
         {
             case GameInput.Type.SwipeDown:
                 levelSolutionHintRenderer.ShowDown();
-                // Handlers are added but never removed, so they pile up on the controller across
-                // steps and replays.
-                playLoopController.OnSwipeDownPerformed += () => { actionPerformed = true; };
+                playLoopController.OnSwipeDownPerformed += performed;
                 break;
             case GameInput.Type.SwipeUp:
                 levelSolutionHintRenderer.ShowUp();
-                playLoopController.OnSwipeUpPerformed += () => { actionPerformed = true; };
+                playLoopController.OnSwipeUpPerformed += performed;
                 break;
             case GameInput.Type.SwipeLeft:
                 levelSolutionHintRenderer.ShowLeft();
-                playLoopController.OnSwipeLeftPerformed += () => { actionPerformed = true; };
+                playLoopController.OnSwipeLeftPerformed += performed;
                 break;
             case GameInput.Type.SwipeRight:
                 levelSolutionHintRenderer.ShowRight();
-                playLoopController.OnSwipeRightPerformed += () => { actionPerformed = true; };
+                playLoopController.OnSwipeRightPerformed += performed;
                 break;
             case GameInput.Type.ToggleSplit:
                 levelSolutionHintRenderer.ShowTap();
-                playLoopController.OnToggleSplitModePerformed += () => { actionPerformed = true; };
+                playLoopController.OnToggleSplitModePerformed += performed;
                 break;
         }
 
@@ -113,5 +113,11 @@ public class LevelSolutionPlayer : MonoBehaviour
         {
             yield return null;
         }
+
+        playLoopController.OnSwipeDownPerformed -= performed;
+        playLoopController.OnSwipeUpPerformed -= performed;
+        playLoopController.OnSwipeLeftPerformed -= performed;
+        playLoopController.OnSwipeRightPerformed -= performed;
+        playLoopController.OnToggleSplitModePerformed -= performed;
     }
 }

@@ -22,15 +22,11 @@ public class PathBlocker
 		index = pathBlocker.index;
 	}
 
-	/// <summary>
-	/// The size argument is ignored here and size always starts at 1; only the copy constructor
-	/// carries a larger size over.
-	/// </summary>
 	public PathBlocker(DirectionType Direction, int index, GridCellPosition startPosition, bool Open = true, int size = 1)
 	{
 		this.Direction = Direction;
 		this.Open = Open;
-		this.size = 1;
+		this.size = size;
 		this.startPosition = startPosition;
 		this.index= index;
 

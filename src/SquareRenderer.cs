@@ -79,6 +79,9 @@ public class SquareRenderer: MonoBehaviour {
 
 	public void ShowSplitIndicator (float strength = 6) {
 		showingSplitIndicator = true;
+		if (currentSplitIndicatorTween != null) {
+			currentSplitIndicatorTween.Kill();
+		}
 		Sequence s = DOTween.Sequence();
 		s.Append(transform.DOLocalRotate (new Vector3(0, 0, strength), 0.1f));
 		s.Append(transform.DOLocalRotate (new Vector3(0, 0, -strength), 0.1f));
@@ -379,6 +382,13 @@ public class SquareRenderer: MonoBehaviour {
 
 	[Inspect]
 	public void GetSick () {
+		// A square that is sick already drops its old sway and punch loops for the new ones.
+		if (sickTween1 != null) {
+			sickTween1.Kill();
+		}
+		if (sickTween2 != null) {
+			sickTween2.Kill();
+		}
 		isSick = true;
 		backgroundSpriteRenderer.DOColor(backgroundSickColor, 0.3f);
 		textMesh.DOColor(textSickColor, 0.3f);

@@ -24,6 +24,8 @@ public class TipRenderer : MonoBehaviour  {
         var text = LanguageManager.Instance.GetTextValue(textKey);
         tipText.text = text;
         var textColor = tipText.color;
+        // An earlier fade may have left the text transparent; the tip always fades in to opaque.
+        textColor.a = 1;
         var transparentColor = new Color(textColor.r, textColor.g, textColor.b, 0);
         tipText.color = transparentColor;
         Sequence mySequence = DOTween.Sequence();

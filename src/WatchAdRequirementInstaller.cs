@@ -113,7 +113,10 @@ public class WatchAdRequirementInstaller : MonoBehaviour {
 		}
 
 		if (adToShow != null) {
-			adToShow.AdClosed += (object a, EventArgs b) => {
+			EventHandler<EventArgs> adClosed = null;
+			adClosed = (object a, EventArgs b) => {
+				// Each show adds its own handler, which removes itself when the ad closes.
+				adToShow.AdClosed -= adClosed;
 				// The work is deferred to the next Update, so reloading both interstitials and
 				// onComplete run from the frame loop rather than inside the ad's event.
 				callbackToPerformOnNextUpdate = () => {
@@ -122,6 +125,7 @@ public class WatchAdRequirementInstaller : MonoBehaviour {
 					onComplete ();
 				};
 			};
+			adToShow.AdClosed += adClosed;
 			adToShow.Show ();
 		}
 	}

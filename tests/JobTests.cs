@@ -96,6 +96,12 @@ public class JobTests
 		Assert.Contains("turns_level01\t4", Game.Saved());
 		game.Do("wait 2");
 		Assert.Contains("Canvas/Episode \"Episode 2\"", game.Screen());
+		SquareRenderer square = Game.Get<SquareRenderer>();
+		square.CaughtSicknessFromPool();
+		square.CaughtSicknessFromPool();
+		square.CureSickness();
+		Engine.Run(2f);
+		Assert.Equal(1f, square.bottomAnchorPoint.localScale.x, 3);
 	}
 
 	[Fact]
@@ -126,6 +132,11 @@ public class JobTests
 		Assert.Contains("TooltipMoveText \"Swipe to move the number onto its sign.\"", screen);
 		Assert.Contains("Canvas/Hand/HandIcon \"[hand]\"", screen);
 		Assert.Equal(0, ((RectTransform)Game.Find("Replay").transform).anchoredPosition.y);
+		Game.Get<LevelMenusRenderer>().HideHintButton();
+		Engine.Run(0.5f);
+		Game.Get<LevelMenusRenderer>().ShowHintButton();
+		Engine.Run(0.5f);
+		Assert.Equal(Vector2.zero, ((RectTransform)Game.Find("Hint").transform).anchoredPosition);
 		Assert.Equal(10, Game.Get<Camera>().orthographicSize);
 		game.Do("right");
 		Assert.Contains("[hand]", game.Screen());
@@ -141,6 +152,9 @@ public class JobTests
 		Assert.Contains("Canvas/Tip \"All the signs must be met to finish.\"", game.Screen());
 		game.Do("wait 12");
 		Assert.DoesNotContain("Canvas/Tip", game.Screen());
+		Game.Get<TipRenderer>().ShowTipForCurrentLevel();
+		game.Do("wait 1");
+		Assert.Contains("Canvas/Tip \"All the signs must be met to finish.\"", game.Screen());
 		game = Game.Start(Game.Completed(3));
 		game.Do("wait 16");
 		Assert.Contains("Canvas/Tip \"A free lock splits too, in split mode.\"", game.Screen());
@@ -182,6 +196,8 @@ public class JobTests
 		game.Do("wait 6", "click Hint", "click Yes");
 		Assert.Contains("Canvas/Tip \"No ad could be loaded. Check your connection.\"", game.Screen());
 		Assert.DoesNotContain("HintStep", game.Screen());
+		Game.Get<LevelSolutionPlayer>().PlayCurrentLevelEntireSolution();
+		Assert.Contains("Canvas/HintStep \"Hint 1 of 2\"", game.Screen());
 	}
 
 	[Fact]
@@ -273,7 +289,10 @@ public class JobTests
 	{
 		var game = Game.Start(Game.Completed(1));
 		Store.ApprovePurchasesForTest();
-		game.Do("wait 3", "click Hint", "click BuyHintPack", "wait 1", "right", "up", "wait 1");
+		game.Do("wait 3", "click Hint", "click BuyHintPack", "wait 1", "right", "up");
+		Object.Destroy(Game.Find("Analytics"));
+		game.Do("wait 1");
+		Assert.Contains("PlayTime_2\t-1", Game.Saved());
 		string log = Game.Log.ToString();
 		Assert.Contains("[GA] event Campaign / Started Level / 3 / 1", log);
 		Assert.Contains("[UnityAnalytics] levelStarted number=3", log);
@@ -323,5 +342,6 @@ public class JobTests
 		string path = new GameObject().AddComponent<PathManager>().GridPath();
 		Assert.True(System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(path)));
 		Assert.Matches("^[0-9A-F]+-[0-9A-F]+$", GridAsset.CreateGridAsset(new Grid(2, 2)).identifier);
+		Assert.NotEqual(GridAsset.CreateGridAsset(new Grid(2, 2)).identifier, GridAsset.CreateGridAsset(new Grid(2, 2)).identifier);
 	}
 }

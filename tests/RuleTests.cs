@@ -180,6 +180,7 @@ public class GridRuleTests
 		Assert.Same(door, grid.getPathBlockerRelatedToCell(grid.CellAt(1, 0), PathBlocker.DirectionType.Up));
 		Assert.True(door.Open && door.size == 2);
 		Assert.False(grid.getPathBlockerRelatedToCell(grid.CellAt(2, 0), PathBlocker.DirectionType.Down).Open);
+		Assert.Equal(2, Parse("1,.\r\n.,=1\r\n").height);
 	}
 
 	[Fact]
