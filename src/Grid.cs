@@ -36,7 +36,7 @@ public class Grid
         this.width = width;
         this.height = height;
         this.cells = new GridCell[width * height];
-        this.intializeCells();
+        this.initializeCells();
     }
 
     public IEnumerator CellBLTREnumerator()
@@ -553,7 +553,7 @@ public class Grid
 	{
 		// Compares by reference, so a blocker shared by two cells is stored once and both cells
 		// get the same index.
-		int index = this.pathBlockers.FindIndex (obj => (object)obj == (object)pathBlocker);
+		int index = this.pathBlockers.FindIndex (obj => obj == pathBlocker);
 		if (index < 0)
 		{
 			this.pathBlockers.Add (pathBlocker);
@@ -583,7 +583,7 @@ public class Grid
 	/// Index and neighbour lookups rely on every slot being filled. Cells start with no square, no
 	/// lock and no blockers.
 	/// </summary>
-	private void intializeCells ()
+	private void initializeCells ()
 	{
 		//Creates all the cells of the grid System
         for (int x = 0; x < this.width; ++x)

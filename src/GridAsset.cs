@@ -33,8 +33,8 @@ public class GridAsset {
         // different identifiers; within one frame the game time stands still, so each later asset
         // takes the next microsecond.
         lastGameTimeInMicroseconds = Math.Max(Convert.ToInt64(Time.time * 1000000), lastGameTimeInMicroseconds + 1);
-        string gameTimeInSeconds = string.Format("{0:X}", lastGameTimeInMicroseconds);
+        string gameTimeInMicroseconds = string.Format("{0:X}", lastGameTimeInMicroseconds);
 
-        return timeStampInSeconds + "-" + gameTimeInSeconds;
+        return timeStampInSeconds + "-" + gameTimeInMicroseconds;
     }
 }

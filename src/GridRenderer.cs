@@ -126,15 +126,15 @@ public class GridRenderer : MonoBehaviour
 
 		// Rounds down, so a local x slightly below the left edge, such as -0.4 past it, gives
 		// column -1 and is rejected.
-		int offset_x = Mathf.FloorToInt(localPos.x / cellSize + grid.width / 2.0f);
-		int offset_y = Mathf.FloorToInt(localPos.y / cellSize + grid.height / 2.0f);
+		int column = Mathf.FloorToInt(localPos.x / cellSize + grid.width / 2.0f);
+		int row = Mathf.FloorToInt(localPos.y / cellSize + grid.height / 2.0f);
 
-		if(offset_x < 0 || offset_x >= grid.width || offset_y < 0 || offset_y >= grid.height)
+		if(column < 0 || column >= grid.width || row < 0 || row >= grid.height)
         {
 			return null;
         }
 
-		return grid.CellAt(offset_x, offset_y).position;
+		return grid.CellAt(column, row).position;
     }
 
 	/// <summary>
@@ -148,7 +148,7 @@ public class GridRenderer : MonoBehaviour
 			for (int i = 0; i < grid.height; i++)
             {
 				GridCellPosition pos = grid.CellAt(j, i).position;
-				GameObject instance = Instantiate(cell, GridCellPosToLocalPos(pos), Quaternion.identity) as GameObject;
+				GameObject instance = Instantiate(cell, GridCellPosToLocalPos(pos), Quaternion.identity);
 				instance.transform.SetParent(this.transform,false);
 				cellRenderers[pos] = instance;
             }
@@ -481,9 +481,9 @@ public class GridRenderer : MonoBehaviour
 			case GameOcurrence.Type.Division:
 				Division div = (Division)action;
 				if (div.Target == Division.TargetType.SquareDivision)
-					return GetAnimationForSquareDivision((Division)action);
+					return GetAnimationForSquareDivision(div);
 				else
-					return GetAnimationForLockDivision((Division)action);
+					return GetAnimationForLockDivision(div);
 			case GameOcurrence.Type.Movement:
 				return GetAnimationForMovement((SquareMovementAction)action);
 			case GameOcurrence.Type.Merge:

@@ -14,10 +14,10 @@ public class GridStringSerializer : MonoBehaviour
 		// carriage return before a newline is dropped first, so it does not end the rows.
 		var rows= csvString.Replace("\r\n", "\n").Split();
 		int rowCount = rows.Length;
-		var colums= rows[0].Split(new char[] { ',' });
+		var columns= rows[0].Split(new char[] { ',' });
 		// Column count comes from the first row only. A shorter later row throws on indexing, and
 		// extra cells in a longer row are ignored.
-		int columnCount= colums.Length;
+		int columnCount= columns.Length;
 
 		for (int j = 0; j < rows.Length; j++)
         {
@@ -28,7 +28,7 @@ public class GridStringSerializer : MonoBehaviour
 			rowCount = j + 1;
         }
 
-		var pathIdenfiers = new Dictionary<char, PathBlocker>();
+		var pathIdentifiers = new Dictionary<char, PathBlocker>();
 		int currentPathBlockerIdentifier = 0;
 
 		Grid grid = new Grid(columnCount, rowCount);
@@ -39,7 +39,7 @@ public class GridStringSerializer : MonoBehaviour
             {
 				var cellDescription = cellDescriptionColumn[j].Split(new char[]{ '_' });
 				for (int k = 0; k < cellDescription.Length; k++)
-					processString(cellDescription[k], j, rowCount - 1 -i, grid, ref currentPathBlockerIdentifier, ref pathIdenfiers);
+					processString(cellDescription[k], j, rowCount - 1 -i, grid, ref currentPathBlockerIdentifier, ref pathIdentifiers);
             }
         }
 		return grid;
@@ -192,45 +192,45 @@ public class GridStringSerializer : MonoBehaviour
 		if ("<>^v".IndexOf(typeChar) < 0)
 			return;
 
-		PathBlocker leftBlocker = null;
+		PathBlocker pathBlocker = null;
 
 		if (letterIdentifier.HasValue)
 		{
-			multiCellPathBlockers.TryGetValue(letterIdentifier.Value, out leftBlocker); //If there's no key leftblocker remains null
+			multiCellPathBlockers.TryGetValue(letterIdentifier.Value, out pathBlocker); //If there's no key pathBlocker remains null
 		}
 
 		// The first cell carrying a letter id creates the blocker and later cells only grow its
 		// size. The direction and start position therefore come from the first cell read, which is
 		// in row-major order from the top row.
-		if (leftBlocker == null)
+		if (pathBlocker == null)
 		{
 			if (typeChar == '<')
 			{
-				leftBlocker = new PathBlocker(PathBlocker.DirectionType.Left, currentPathBlockerIdentifier++, cell.position, createNew, 1);
+				pathBlocker = new PathBlocker(PathBlocker.DirectionType.Left, currentPathBlockerIdentifier++, cell.position, createNew, 1);
 			}
 			else if (typeChar == '>')
 			{
-				leftBlocker = new PathBlocker(PathBlocker.DirectionType.Right, currentPathBlockerIdentifier++, cell.position, createNew, 1);
+				pathBlocker = new PathBlocker(PathBlocker.DirectionType.Right, currentPathBlockerIdentifier++, cell.position, createNew, 1);
 			}
 			else if (typeChar == '^')
 			{
-				leftBlocker = new PathBlocker(PathBlocker.DirectionType.Up, currentPathBlockerIdentifier++, cell.position, createNew, 1);
+				pathBlocker = new PathBlocker(PathBlocker.DirectionType.Up, currentPathBlockerIdentifier++, cell.position, createNew, 1);
 			}
 			else if (typeChar == 'v')
 			{
-				leftBlocker = new PathBlocker(PathBlocker.DirectionType.Down, currentPathBlockerIdentifier++, cell.position, createNew, 1);
+				pathBlocker = new PathBlocker(PathBlocker.DirectionType.Down, currentPathBlockerIdentifier++, cell.position, createNew, 1);
 			}
 		}else
         {
-			leftBlocker.size++;
+			pathBlocker.size++;
         }
-		if (letterIdentifier.HasValue && leftBlocker != null)
+		if (letterIdentifier.HasValue && pathBlocker != null)
 		{
-			multiCellPathBlockers[letterIdentifier.Value] = leftBlocker;
+			multiCellPathBlockers[letterIdentifier.Value] = pathBlocker;
 		}
 
-		if(leftBlocker != null)
-			grid.AddPathBlocker(leftBlocker, cell);
+		if(pathBlocker != null)
+			grid.AddPathBlocker(pathBlocker, cell);
         
        
     }
