@@ -30,8 +30,8 @@ public class SickPoolRenderer : MonoBehaviour
             .SetLoops(-1, LoopType.Yoyo);
 
         // The two bubbles get their own random paths and delays, so they rise out of step.
-        this.sicknessBubleAnimation(this.littleSickBubble);
-        this.sicknessBubleAnimation(this.bigSickBubble);
+        this.sicknessBubbleAnimation(this.littleSickBubble);
+        this.sicknessBubbleAnimation(this.bigSickBubble);
     }
 
     public void ShowHit()
@@ -39,41 +39,41 @@ public class SickPoolRenderer : MonoBehaviour
         this.hitParticleSystem.Play();
     }
 
-    private DG.Tweening.Tween sicknessBubleAnimation(SpriteRenderer sicknessBuble)
+    private DG.Tweening.Tween sicknessBubbleAnimation(SpriteRenderer sicknessBubble)
     {
         // Offsets fall in [-0.25, 0.25). For example, a Random.value of 0.8 gives 0.15.
-        var rx = Random.value * 0.5f - 0.25f;
-        var ry = Random.value * 0.5f - 0.25f;
+        var offsetX = Random.value * 0.5f - 0.25f;
+        var offsetY = Random.value * 0.5f - 0.25f;
         var path = new Vector3[] {
-            new Vector3(0.4f + rx, 0.5f + ry, 0),
-            new Vector3(0.2f + ry, 0.7f + rx, 0),
-            new Vector3(0.6f + rx, 0.9f + ry, 0),
+            new Vector3(0.4f + offsetX, 0.5f + offsetY, 0),
+            new Vector3(0.2f + offsetY, 0.7f + offsetX, 0),
+            new Vector3(0.6f + offsetX, 0.9f + offsetY, 0),
         };
 
         // Each bubble starts from the same local spot before it follows its randomized path.
-        sicknessBuble.transform.localPosition = new Vector3(0.26f, 0.44f, 0);
-        var tempColor = sicknessBuble.color;
+        sicknessBubble.transform.localPosition = new Vector3(0.26f, 0.44f, 0);
+        var tempColor = sicknessBubble.color;
         tempColor.a = 0.0f;
-        sicknessBuble.color = tempColor;
+        sicknessBubble.color = tempColor;
         // This tween ignores the current alpha and always goes from 1 to 0 over 0.7 seconds.
-        var colorFaetOperation = DOTween.To(
+        var colorFadeOperation = DOTween.To(
                 () => 1.0f,
                 x=> 
                 { 
                     tempColor.a = x; 
-                    sicknessBuble.color = tempColor; 
+                    sicknessBubble.color = tempColor; 
                 },
                 0.0f,
                 0.7f);
 
         // The duration is 2 seconds plus or minus 0.1, so the bubbles drift apart in timing.
-        var tt = 2.0f + Random.value * 0.2f - 0.1f;
+        var period = 2.0f + Random.value * 0.2f - 0.1f;
         // The bubble fades in during the first half of the path. The fade-out starts at the
         // midpoint, and the sequence restarts forever after a random delay of up to one second.
         var seq = DOTween.Sequence()
-            .Append(sicknessBuble.transform.DOLocalPath(path, tt, PathType.CatmullRom, PathMode.Ignore))
-            .Join(sicknessBuble.DOFade(1, tt / 2.0f))            
-            .Insert(tt/2.0f, colorFaetOperation) // Start the fade out when half em done                        
+            .Append(sicknessBubble.transform.DOLocalPath(path, period, PathType.CatmullRom, PathMode.Ignore))
+            .Join(sicknessBubble.DOFade(1, period / 2.0f))            
+            .Insert(period/2.0f, colorFadeOperation) // Start the fade out when half em done                        
             .SetLoops(-1, LoopType.Restart)
             .SetDelay(Random.value);
 

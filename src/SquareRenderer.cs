@@ -55,11 +55,11 @@ public class SquareRenderer: MonoBehaviour {
 		}
 	}
 
-	Tween sleepTween1;
-	Tween sleepTween2;
+	Tween sleepingLetterTween;
+	Tween sleepBreathingTween;
 
-	Tween sickTween1;
-	Tween sickTween2;
+	Tween sickPunchTween;
+	Tween sickSwayTween;
 
 	bool showingSplitIndicator = false;
 
@@ -71,7 +71,7 @@ public class SquareRenderer: MonoBehaviour {
 	/// check.
 	/// </summary>
 	public void ShowCantSplitIndicator () {
-		if (sleepTween1 != null) {return;}
+		if (sleepingLetterTween != null) {return;}
 		showingSplitIndicator = true;
 		backgroundSpriteRenderer.DOColor(cantSplitSquareColor, 0.3f);
 		textMesh.DOColor(cantSplitTextColor, 0.3f);
@@ -205,9 +205,9 @@ public class SquareRenderer: MonoBehaviour {
 		Sequence s = DOTween.Sequence();
 		// Example: a target 1 unit to the right punches 0.12 units for a blocked path, or 0.25 for
 		// a condition lock, so locks read as a harder knock.
-		Vector3 punchDelta = (finalPosition - transform.transform.position) * 0.12f;
+		Vector3 punchDelta = (finalPosition - transform.position) * 0.12f;
 		if (failReason == MoveNotPossibleReason.UnlockableConditionLock) {
-			punchDelta = (finalPosition - transform.transform.position) * 0.25f;
+			punchDelta = (finalPosition - transform.position) * 0.25f;
 		}
 		s.Append(gameObject.transform.DOPunchPosition(punchDelta, 0.3f, 10, 1, false));
 		if (finalPosition.x != gameObject.transform.position.x) {
@@ -262,30 +262,30 @@ public class SquareRenderer: MonoBehaviour {
 	public void Sleep () {
 		// Guard stops a second set of looping tweens from being stacked; once dead the square can
 		// no longer fall asleep.
-		if (sleepTween1 != null || sleepTween2 != null) {return;}
+		if (sleepingLetterTween != null || sleepBreathingTween != null) {return;}
 		if (deathTween != null) {return;}
 		isSleeping = true;
 		sleepingLetter.gameObject.SetActive(true);
 		backgroundSpriteRenderer.DOColor(backgroundSleepingColor, 0.3f);
 		textMesh.DOColor(textSleepingColor, 0.3f);
-		sleepTween1 = GetSleepingLetterTween(sleepingLetter);
+		sleepingLetterTween = GetSleepingLetterTween(sleepingLetter);
 		// Duration lies in 0.8 to 1.8 seconds and start delay in 0 to 1, so neighbouring sleeping
 		// squares breathe out of step.
-		sleepTween2 = bottomAnchorPoint.DOScaleY(0.85f, 1.3f + (UnityEngine.Random.value - 0.5f)).SetDelay(Random.value).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
+		sleepBreathingTween = bottomAnchorPoint.DOScaleY(0.85f, 1.3f + (UnityEngine.Random.value - 0.5f)).SetDelay(Random.value).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
 	}
 
 	[Inspect]
 	public void WakeUp () {
 		// Returns early when not asleep so a RenderSquare of an awake square does not retint it to
 		// normal over sick colours.
-		if (sleepTween1 == null && sleepTween2 == null) {return;}
-		if (sleepTween1 != null) {
-			sleepTween1.Kill();
-			sleepTween1 = null;
+		if (sleepingLetterTween == null && sleepBreathingTween == null) {return;}
+		if (sleepingLetterTween != null) {
+			sleepingLetterTween.Kill();
+			sleepingLetterTween = null;
 		}
-		if (sleepTween2 != null) {
-			sleepTween2.Kill();
-			sleepTween2 = null;
+		if (sleepBreathingTween != null) {
+			sleepBreathingTween.Kill();
+			sleepBreathingTween = null;
 		}
 		isSleeping = false;
 		backgroundSpriteRenderer.DOColor(backgroundNormalColor, 0.3f);
@@ -300,13 +300,13 @@ public class SquareRenderer: MonoBehaviour {
 
 	[Inspect]
 	public void ShowDeath () {
-		if (sickTween1 != null) {
-			sickTween1.Kill(true);
-			sickTween1 = null;
+		if (sickPunchTween != null) {
+			sickPunchTween.Kill(true);
+			sickPunchTween = null;
 		}
-		if (sickTween2 != null) {
-			sickTween2.Kill(true);
-			sickTween2 = null;
+		if (sickSwayTween != null) {
+			sickSwayTween.Kill(true);
+			sickSwayTween = null;
 		}
 		isDead = true;
 		// Kills all tweens on the anchor, completing them first, then forces scale back to one so
@@ -351,7 +351,7 @@ public class SquareRenderer: MonoBehaviour {
 		s.AppendCallback(SendSquareToBack);
 	}
 
-	Tween sicknessBubleAnimation (SpriteRenderer sicknessBuble) {
+	Tween sicknessBubbleAnimation (SpriteRenderer sicknessBubble) {
 		float offsetX = Random.value * 0.5f - 0.25f;
 		float offsetY = Random.value * 0.5f - 0.25f;
 		Vector3[] path = new Vector3[] {
@@ -361,19 +361,19 @@ public class SquareRenderer: MonoBehaviour {
 		};
 		// Each loop restarts from this fixed point; colour alpha starts at zero so the first frame
 		// is invisible before fading in.
-		sicknessBuble.transform.localPosition = new Vector3(0.46f,0.84f,0); 
-		Color sicknessBublecolor = sicknessBuble.color;
-		sicknessBublecolor.a = 0;
-		sicknessBuble.color = sicknessBublecolor;
+		sicknessBubble.transform.localPosition = new Vector3(0.46f,0.84f,0); 
+		Color sicknessBubbleColor = sicknessBubble.color;
+		sicknessBubbleColor.a = 0;
+		sicknessBubble.color = sicknessBubbleColor;
 		// Fade-out runs 0.7s from half the period, about 1.7s in a 2s cycle, leaving the bubble
 		// hidden until the loop restarts.
-		Tween fadeOutTween = DOTween.To(()=>1f, x=> {sicknessBublecolor.a = x; sicknessBuble.color = sicknessBublecolor;}, 0f, 0.7f);
+		Tween fadeOutTween = DOTween.To(()=>1f, x=> {sicknessBubbleColor.a = x; sicknessBubble.color = sicknessBubbleColor;}, 0f, 0.7f);
 
 		// Period ranges 1.9 to 2.1 seconds so the two bubbles drift apart in phase.
 		float period = 2 + Random.value * 0.2f - 0.1f;
 		Sequence s = DOTween.Sequence();
-		s.Append(sicknessBuble.transform.DOLocalPath(path, period, PathType.CatmullRom, PathMode.Ignore));
-		s.Join(sicknessBuble.DOFade(1, period /2));
+		s.Append(sicknessBubble.transform.DOLocalPath(path, period, PathType.CatmullRom, PathMode.Ignore));
+		s.Join(sicknessBubble.DOFade(1, period /2));
 		s.Insert(period / 2, fadeOutTween);
 		s.SetLoops(-1,LoopType.Restart);
 		s.SetDelay(Random.value);
@@ -383,11 +383,11 @@ public class SquareRenderer: MonoBehaviour {
 	[Inspect]
 	public void GetSick () {
 		// A square that is sick already drops its old sway and punch loops for the new ones.
-		if (sickTween1 != null) {
-			sickTween1.Kill();
+		if (sickPunchTween != null) {
+			sickPunchTween.Kill();
 		}
-		if (sickTween2 != null) {
-			sickTween2.Kill();
+		if (sickSwayTween != null) {
+			sickSwayTween.Kill();
 		}
 		isSick = true;
 		backgroundSpriteRenderer.DOColor(backgroundSickColor, 0.3f);
@@ -397,8 +397,8 @@ public class SquareRenderer: MonoBehaviour {
 
 		// The returned bubble tweens are not stored, so CureSickness and ShowDeath stop them only
 		// by fading and hiding the sprites.
-		sicknessBubleAnimation(sickSmallBubbleSprite);
-		sicknessBubleAnimation(sickBigBubbleSprite);
+		sicknessBubbleAnimation(sickSmallBubbleSprite);
+		sicknessBubbleAnimation(sickBigBubbleSprite);
 
 		// The sway loop is paused during each punch so the two scale tweens on the anchor do not
 		// overwrite one another.
@@ -411,8 +411,8 @@ public class SquareRenderer: MonoBehaviour {
 		s.Append(punch);
 		s.AppendCallback(() => {normalTweenLoop.Play();});
 		s.SetLoops(-1);
-		sickTween1 = s;
-		sickTween2 = normalTweenLoop;
+		sickPunchTween = s;
+		sickSwayTween = normalTweenLoop;
 	}
 
 	public void CaughtSicknessFromPool () {
@@ -423,14 +423,14 @@ public class SquareRenderer: MonoBehaviour {
 	[Inspect]
 	public void CureSickness () {
 		// Returns early when not sick so an already normal square is not retinted.
-		if (sickTween1 == null && sickTween2 == null) {return;}
-		if (sickTween1 != null) {
-			sickTween1.Kill(true);
-			sickTween1 = null;
+		if (sickPunchTween == null && sickSwayTween == null) {return;}
+		if (sickPunchTween != null) {
+			sickPunchTween.Kill(true);
+			sickPunchTween = null;
 		}
-		if (sickTween2 != null) {
-			sickTween2.Kill(true);
-			sickTween2 = null;
+		if (sickSwayTween != null) {
+			sickSwayTween.Kill(true);
+			sickSwayTween = null;
 		}
 		isSick = false;
 		bottomAnchorPoint.DOScaleX(1f, 0.3f);
