@@ -63,8 +63,7 @@ public class AppSalesSDK : MonoBehaviour
 		}
 		using (var AGCS2Unity = new AndroidJavaClass("com.appgeneration.agcs2.unity.AGCS2Unity"))
 		{
-			string value = AGCS2Unity.CallStatic<string>("getPushToken");
-			return value;
+			return AGCS2Unity.CallStatic<string>("getPushToken");
 		}
 	}
 
@@ -75,8 +74,7 @@ public class AppSalesSDK : MonoBehaviour
 		}
 		using (var AGCS2Unity = new AndroidJavaClass("com.appgeneration.agcs2.unity.AGCS2Unity"))
 		{
-			string value = AGCS2Unity.CallStatic<string>("getOpenUDID");
-			return value;
+			return AGCS2Unity.CallStatic<string>("getOpenUDID");
 		}
 	}
 }

@@ -71,8 +71,7 @@ public class InputProcessingResult
     {
         for (int i = 0; i < Actions.Count; i++)
         {
-            var typedAction = Actions[i];
-            if (typedAction.type == GameOcurrence.Type.Movement)
+            if (Actions[i].type == GameOcurrence.Type.Movement)
             {
                 return true;
             }
@@ -85,8 +84,7 @@ public class InputProcessingResult
     {
         for (int i = 0; i < Actions.Count; i++)
         {
-            var typedAction = Actions[i];
-            if (typedAction.type == GameOcurrence.Type.Division)
+            if (Actions[i].type == GameOcurrence.Type.Division)
             {
                 return true;
             }
@@ -99,8 +97,7 @@ public class InputProcessingResult
     {
         for (int i = 0; i < Actions.Count; i++)
         {
-            var typedAction = Actions[i];
-            if (typedAction.type == GameOcurrence.Type.Merge)
+            if (Actions[i].type == GameOcurrence.Type.Merge)
             {
                 return true;
             }

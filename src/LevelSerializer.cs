@@ -25,6 +25,6 @@ public class LevelSerializer : MonoBehaviour
             levelSolution = levelSolutionSerializer.DeserializeSolutionFromString(levelSolutionString);
         }
             
-        return new Level(grid, levelSolution, metadata);;
+        return new Level(grid, levelSolution, metadata);
     }
 }

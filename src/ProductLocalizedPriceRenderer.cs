@@ -32,7 +32,6 @@ public class ProductLocalizedPriceRenderer : MonoBehaviour
         text.text = String.Empty;
         Coroutine<string> priceRoutine = this.StartCoroutine<string>(Purchaser.Instance.WaitForProductLocalizedPrice(productID));
         yield return priceRoutine.coroutine;
-        string price = priceRoutine.Value;
-        text.text = price;
+        text.text = priceRoutine.Value;
     }
 }

@@ -49,7 +49,7 @@ public class SolutionButton : MonoBehaviour
         {
             needAnHintCanvasGroup.gameObject.SetActive(true);
             needAnHintCanvasGroup.alpha = 0;
-            var seq = DOTween.Sequence()
+            DOTween.Sequence()
                 .Append(needAnHintCanvasGroup.DOFade(1, 0.300f))
                 .AppendInterval(5.0f)
                 .AppendCallback(()=> {

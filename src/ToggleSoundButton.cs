@@ -16,13 +16,12 @@ public class ToggleSoundButton : MonoBehaviour {
     /// </summary>
     bool isSoundOn {
         get {
-            return PlayerPrefs.GetInt("SoundOnOff", 1) == 1 ? true : false;
+            return PlayerPrefs.GetInt("SoundOnOff", 1) == 1;
         }
         set {
-            var val = value;
-            PlayerPrefs.SetInt("SoundOnOff",val ? 1 : 0);
+            PlayerPrefs.SetInt("SoundOnOff",value ? 1 : 0);
             PlayerPrefs.Save();
-            audioMixer.SetFloat(soundVolumeParameter, val ? 0f : -80f);
+            audioMixer.SetFloat(soundVolumeParameter, value ? 0f : -80f);
         }
     }
 
@@ -30,7 +29,7 @@ public class ToggleSoundButton : MonoBehaviour {
         button.onClick.AddListener( HandleOnClick );
         // The getter never touches the mixer, so the stored value is assigned back here to apply
         // it at startup.
-        isSoundOn = PlayerPrefs.GetInt("SoundOnOff", 1) == 1 ? true : false;
+        isSoundOn = PlayerPrefs.GetInt("SoundOnOff", 1) == 1;
         UpdateUI();
     }
 

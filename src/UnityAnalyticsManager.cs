@@ -30,9 +30,9 @@ public class UnityAnalyticsManager : MonoBehaviour
     // since Start.
     Analytics.CustomEvent("levelFinished", new Dictionary<string, object>
       {
-        { "number", (levelManager.CurrentLevelIndex + 1) },
-        { "actions", (solution.inputs.Length) },
-        { "time", (playTime) }
+        { "number", levelManager.CurrentLevelIndex + 1 },
+        { "actions", solution.inputs.Length },
+        { "time", playTime }
       });
   }
 

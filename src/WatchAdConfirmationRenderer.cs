@@ -79,7 +79,6 @@ public class WatchAdConfirmationRenderer : MonoBehaviour
 		Color c = buyHintPackText.color;
 		c.a = 0;
 		buyHintPackText.color = c;
-		Sequence pulseSequence = DOTween.Sequence();
 		s.Append(buyHintPackText.DOFade(1, 0.3f));
 		s.AppendCallback(() => {
 			// Loops forever; Hide kills tweens on this transform and resets its scale to 1.
