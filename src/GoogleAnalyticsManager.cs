@@ -35,7 +35,7 @@ public class GoogleAnalyticsManager : MonoBehaviour
     }
 
     if (paywallBlocker != null) {
-      paywallBlocker.OnPaywallShown += HandleOnPaywallSown;
+      paywallBlocker.OnPaywallShown += HandleOnPaywallShown;
     }
   }
 
@@ -53,7 +53,7 @@ public class GoogleAnalyticsManager : MonoBehaviour
     PlayerPrefs.Save ();
   }
 
-  void HandleOnPaywallSown ()
+  void HandleOnPaywallShown ()
   {
     googleAnalytics.LogEvent("Campaign", "Paywall shown", (levelManager.CurrentLevelIndex + 1).ToString(), 1);
   }

@@ -9,11 +9,11 @@ public class LevelMetadata
     public TextAsset levelAsset;
     public TutorialType tutorial;
     public TooltipType tooltip;
-    public int index;
-    public bool askForPushToken;
     /// <summary>
     /// Index into Player.Current completion order; LevelProgress.Finished compares against it.
     /// </summary>
+    public int index;
+    public bool askForPushToken;
     public bool keepHintForever; // some levels the player needs hints the whole way through, so we want to keep the hint button always up there
     
     /// <summary>

@@ -53,7 +53,7 @@ public class Player {
 	public int LastLevelPlayedIndex {
 		get {
 			if (!_lastLevelPlayedIndex.HasValue) {
-				// First time getting this method, it should get the last level played which is same as last level compelted if this value was not set previously
+				// First time getting this method, it should get the last level played which is same as last level completed if this value was not set previously
 				_lastLevelPlayedIndex = LastLevelCompletedIndex;
 			}
 			return _lastLevelPlayedIndex.Value;
@@ -96,7 +96,7 @@ public class Player {
 
 	public void FinishedLevel (Level level, LevelSolution playerSolution) {
 
-		// Save as last level palyed
+		// Save as last level played
 		_lastLevelPlayedIndex = level.metadata.index;
 
 		// Update progress for that level
@@ -105,7 +105,7 @@ public class Player {
 
 		// Saving this event as last level completed
 		if (level.metadata.index > LastLevelCompletedIndex) { // Only keep the index of the furthest finished level
-			// Updaing in cache
+			// Updating in cache
 			_lastLevelCompletedIndex = level.metadata.index;
 			// Update in Disk
 			PlayerPrefs.SetInt ("LastLevelCompletedIndex", _lastLevelCompletedIndex.Value);	// Same as setting into prefs
@@ -115,7 +115,7 @@ public class Player {
 
 
 	public void StartedLevel (Level level) {
-		// Save as last level palyed
+		// Save as last level played
 		_lastLevelPlayedIndex = level.metadata.index;
 	}
 

@@ -27,8 +27,8 @@ public class WatchAdConfirmationRenderer : MonoBehaviour
 
 	void Start()
 	{
-		// The localized title is a format string; 20 fills its first placeholder.
-		buyHintPackText.text = string.Format(LanguageManager.Instance.GetTextValue("buy_pack_hints_title"), 20);
+		// The localized title is a format string; the pack's hint count fills its first placeholder.
+		buyHintPackText.text = string.Format(LanguageManager.Instance.GetTextValue("buy_pack_hints_title"), WatchAdRequirementInstaller.HintPackAmount);
 		yesButton.onClick.AddListener(HandleOnYesButtonClicked);
 		noButton.onClick.AddListener(HandleOnNoButtonClicked);
 	}

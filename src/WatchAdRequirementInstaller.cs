@@ -114,7 +114,7 @@ public class WatchAdRequirementInstaller : MonoBehaviour {
 
 		if (adToShow != null) {
 			EventHandler<EventArgs> adClosed = null;
-			adClosed = (object a, EventArgs b) => {
+			adClosed = (object sender, EventArgs args) => {
 				// Each show adds its own handler, which removes itself when the ad closes.
 				adToShow.AdClosed -= adClosed;
 				// The work is deferred to the next Update, so reloading both interstitials and
